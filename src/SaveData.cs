@@ -1,0 +1,18 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+// Note that the object has to be marked as serializable.
+[System.Serializable]
+class SaveData
+{
+    /// <summary>
+    /// Kept public so Unity serializes them; renaming drops saved values.
+    /// </summary>
+    public int savedCurrentGame;
+    public int savedCategoryCount;
+    public List<CategoryPlayMode> savedCateogories;
+    public int savedGold;
+    public bool reklamSil;
+    public bool savedSoundOn;
+    public bool savedMusicOn;
+}
