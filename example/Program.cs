@@ -1,0 +1,2 @@
+GameScene game = GameScene.Build();
+game.Run(GameScene.FrameTime);

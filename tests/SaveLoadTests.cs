@@ -1,0 +1,56 @@
+using System.IO;
+using System.Linq;
+using UnityEngine;
+
+public class SaveLoadTests
+{
+    [Fact]
+    public void FirstStartWritesSaveThatLaterStartsLoad()
+    {
+        string folder = Play.NewFolder();
+        GameScene game = Play.Start(folder);
+        Assert.True(File.Exists(Path.Combine(folder, "save.dat")));
+        Assert.Equal(100, StoreManager.gold);
+        Assert.Equal(new[] { true, false }, game.categoryManager.categoriesPlayMode.Select(c => c.categoryUnlocked));
+        Assert.True(UIManager.soundOn && UIManager.musicOn);
+
+        StoreManager.gold = 250;
+        game.categoryManager.categoriesPlayMode[0].quesitonsCompleted = 3;
+        game.categoryManager.categoriesPlayMode[1].categoryUnlocked = true;
+        game.saveLoadManager.Save();
+        game = Play.Start(folder);
+        Assert.Equal(250, StoreManager.gold);
+        Assert.Equal(3, game.categoryManager.categoriesPlayMode[0].quesitonsCompleted);
+        Assert.True(game.categoryManager.categoriesPlayMode[1].categoryUnlocked);
+    }
+
+    [Fact]
+    public void UnreadableSaveIsWrittenAnew()
+    {
+        string folder = Play.NewFolder();
+        File.WriteAllText(Path.Combine(folder, "save.dat"), "no save");
+        GameScene game = Play.Start(folder);
+        Assert.Equal(100, StoreManager.gold);
+        Assert.Equal(2, game.categoryManager.categoriesPlayMode.Count);
+        StoreManager.gold = 0;
+        Play.Start(folder);
+        Assert.Equal(100, StoreManager.gold);
+    }
+
+    [Fact]
+    public void SaveWithAnotherNumberOfCategoriesIsWrittenAnew()
+    {
+        string folder = Play.NewFolder();
+        StoreManager.gold = 0;
+        Application.persistentDataPath = folder;
+        GameScene old = GameScene.Build();
+        old.categoryManager.defaultCategories.RemoveAt(1);
+        old.Run(GameScene.FrameTime);
+        StoreManager.gold = 300;
+        old.saveLoadManager.Save();
+
+        GameScene game = Play.Start(folder);
+        Assert.Equal(100, StoreManager.gold);
+        Assert.Equal(new[] { true, false }, game.categoryManager.categoriesPlayMode.Select(c => c.categoryUnlocked));
+    }
+}
