@@ -33,6 +33,8 @@ public class GameScene
         game.uiManager = s.uiManager;
         s.saveLoadManager.categoryManager = s.categoryManager;
         s.storeManager.saveLoadManager = s.saveLoadManager;
+        s.categoryManager.gameManager = game;
+        s.categoryManager.uiManager = s.uiManager;
 
         string[] screenNames = { "Menu", "Screen 1", "Screen 2", "Screen 3", "Game", "Pause", "Game Over", "Category Finished", "Screen 8", "Store" };
         s.uiManager.screens = new List<GameObject>();
@@ -102,6 +104,11 @@ public class GameScene
             Category("Fruits", new Color(0.9f, 0.5f, 0.1f),
                 Question("Apple", 4), Question("Watermelon", 3)),
         };
+        s.categoryManager.categoryTexts = new Text[s.categoryManager.defaultCategories.Count];
+        for (int i = 0; i < s.categoryManager.categoryTexts.Length; i++)
+        {
+            s.categoryManager.categoryTexts[i] = Label(Child(menu, "Category " + i), "Text");
+        }
         return s;
     }
 

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 
 // Static fields (gold, the current category…) are shared: the tests run one at a time.
@@ -21,5 +22,20 @@ static class Play
         GameScene game = GameScene.Build();
         game.Run(GameScene.FrameTime);
         return game;
+    }
+
+    /// <summary>Taps the letter buttons that hold the word's letters, in order.</summary>
+    public static void Type(GameScene game, string word)
+    {
+        foreach (char c in word)
+        {
+            game.gameManager.letterGameObjects.Select(l => l.GetComponent<ThisLetter>()).First(l => l.canShowLetter && l.thisLetterChar == c).AddInput();
+        }
+    }
+
+    public static void Answer(GameScene game)
+    {
+        Type(game, GameManager.correctAwnser);
+        game.Run(1f);
     }
 }

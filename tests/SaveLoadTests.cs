@@ -45,6 +45,7 @@ public class SaveLoadTests
         Application.persistentDataPath = folder;
         GameScene old = GameScene.Build();
         old.categoryManager.defaultCategories.RemoveAt(1);
+        old.categoryManager.categoryTexts = old.categoryManager.categoryTexts[..1];
         old.Run(GameScene.FrameTime);
         StoreManager.gold = 300;
         old.saveLoadManager.Save();
