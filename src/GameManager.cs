@@ -147,6 +147,7 @@ public class GameManager : MonoBehaviour
                 }
 
             }
+            PlayerPrefs.SetInt("currentQuestion", PlayerPrefs.GetInt("currentQuestion", 0) + 1);
         }
         
 

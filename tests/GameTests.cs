@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -176,5 +178,44 @@ public class GameTests
         Assert.Equal(150, StoreManager.gold);
         Assert.True(StoreManager.reklamKaldir);
         Assert.All(game.storeManager.goldTexts, t => Assert.Equal("150", t.text));
+    }
+}
+
+public class AdTests
+{
+    [Fact]
+    public void InterstitialShowsEveryFourthQuestionUntilAdsAreRemoved()
+    {
+        string folder = Play.NewFolder();
+        TextWriter console = Console.Out;
+        StringWriter shown = new StringWriter();
+        Console.SetOut(shown);
+        try
+        {
+            GameScene game = Play.Start(folder);
+            Assert.True(game.gameManager.reklamkaldirbuttonu.activeSelf);
+            game.categoryManager.SelectCategory(0);
+            List<int> ads = new List<int>();
+            for (int i = 1; i <= 5; i++)
+            {
+                if (shown.ToString().Contains("interstitial shown"))
+                {
+                    ads.Add(i);
+                }
+                shown.GetStringBuilder().Clear();
+                Play.Answer(game);
+            }
+            Assert.Equal(new[] { 1, 5 }, ads);
+
+            game.storeManager.BuyAdsRemove();
+            game = Play.Start(folder);
+            game.categoryManager.SelectCategory(0);
+            Assert.False(game.gameManager.reklamkaldirbuttonu.activeSelf);
+            Assert.Equal("", shown.ToString());
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
     }
 }
