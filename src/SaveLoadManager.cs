@@ -100,6 +100,7 @@ public class SaveLoadManager : MonoBehaviour {
     }
     public void InitializeCategories()
     {
+        categoryManager.categoriesPlayMode.Clear();
         for (int i = 0; i < categoryManager.defaultCategories.Count; i++)
         {
             CategoryPlayMode categoryPlayMode = new CategoryPlayMode();

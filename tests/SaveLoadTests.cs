@@ -55,3 +55,30 @@ public class SaveLoadTests
         Assert.Equal(new[] { true, false }, game.categoryManager.categoriesPlayMode.Select(c => c.categoryUnlocked));
     }
 }
+
+public class ResetTests
+{
+    [Fact]
+    public void ResetGoesBackToAFirstStart()
+    {
+        string folder = Play.NewFolder();
+        GameScene game = Play.Start(folder);
+        game.categoryManager.SelectCategory(0);
+        while (GameManager.gameStarted)
+        {
+            Play.Answer(game);
+        }
+        game.categoryManager.SelectCategory(0);
+        Play.Answer(game);
+        Assert.True(game.categoryManager.categoriesPlayMode[0].categoryCompleted);
+
+        game.saveLoadManager.Sifirla();
+        for (int start = 0; start < 2; start++)
+        {
+            Assert.Equal(100, StoreManager.gold);
+            Assert.Equal(new[] { true, false }, game.categoryManager.categoriesPlayMode.Select(c => c.categoryUnlocked));
+            Assert.All(game.categoryManager.categoriesPlayMode, c => Assert.False(c.categoryCompleted || c.quesitonsCompleted > 0));
+            game = Play.Start(folder);
+        }
+    }
+}
