@@ -1,7 +1,6 @@
 // The start: does the Unity player's part on the scene. It runs the frame loop, reads one command a line
 // as a tap on the button that calls the same method, and prints what the screen shows.
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
