@@ -86,7 +86,7 @@ public class GameManager : MonoBehaviour
             reklamkaldirbuttonu.SetActive(false);
         }
 
-        for (int i = 0; i < categoryManager.defaultCategories.Count - 1; i++)
+        for (int i = 0; i < categoryManager.defaultCategories.Count; i++)
         {
             if (!categoryManager.categoriesPlayMode[i].categoryCompleted)
             {
@@ -388,6 +388,7 @@ public class GameManager : MonoBehaviour
 
     public void requestInterstialAdmobAds()
     {
+        reklamObjesi?.Destroy();
         reklamObjesi = new InterstitialAd("ca-app-pub-XXXXXXXXXXXXXXXX/XXXXXXXXXX");
         AdRequest request = new AdRequest.Builder().Build();
         reklamObjesi.LoadAd(request);

@@ -53,8 +53,7 @@ public class SaveLoadManager : MonoBehaviour {
     {
         PlayerPrefs.SetInt("quesitonsCompleted", 0);
         PlayerPrefs.SetInt("currentQuestion", 0);
-        DirectoryInfo directory = new DirectoryInfo(Application.persistentDataPath);
-        directory.Delete(true);
+        File.Delete(Application.persistentDataPath + "/save.dat");
         CreateSave();
     }
     public void Load()
@@ -64,7 +63,7 @@ public class SaveLoadManager : MonoBehaviour {
             if (File.Exists(Application.persistentDataPath + "/save.dat"))
             {
                 BinaryFormatter formatter = new BinaryFormatter();
-                FileStream file = File.Open(Application.persistentDataPath + "/save.dat", FileMode.Open);
+                using FileStream file = File.Open(Application.persistentDataPath + "/save.dat", FileMode.Open);
                 SaveData data = (SaveData)formatter.Deserialize(file);
                 StoreManager.gold = data.savedGold;
                 StoreManager.reklamKaldir = data.reklamSil;
@@ -75,8 +74,7 @@ public class SaveLoadManager : MonoBehaviour {
                 {
                     categoryCount = categoryManager.defaultCategories.Count;
                     file.Close();
-                    DirectoryInfo directory = new DirectoryInfo(Application.persistentDataPath);
-                    directory.Delete(true);
+                    File.Delete(Application.persistentDataPath + "/save.dat");
                     CreateSave();
                 }
                 else
@@ -92,8 +90,7 @@ public class SaveLoadManager : MonoBehaviour {
         }
         catch (System.Exception ex)
         {
-            DirectoryInfo directory = new DirectoryInfo(Application.persistentDataPath);
-            directory.Delete(true);
+            File.Delete(Application.persistentDataPath + "/save.dat");
             CreateSave();
             Debug.Log(ex);
         }            

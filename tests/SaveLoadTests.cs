@@ -29,7 +29,11 @@ public class SaveLoadTests
     {
         string folder = Play.NewFolder();
         File.WriteAllText(Path.Combine(folder, "save.dat"), "no save");
+        File.WriteAllText(Path.Combine(folder, "other.txt"), "kept");
         GameScene game = Play.Start(folder);
+        Assert.True(File.Exists(Path.Combine(folder, "other.txt")));
+        // No file of the folder is left open (Linux lists a process's open files in /proc/self/fd).
+        Assert.DoesNotContain(new DirectoryInfo("/proc/self/fd").GetFileSystemInfos(), fd => fd.LinkTarget?.StartsWith(folder) == true);
         Assert.Equal(100, StoreManager.gold);
         Assert.Equal(2, game.categoryManager.categoriesPlayMode.Count);
         StoreManager.gold = 0;
@@ -72,7 +76,9 @@ public class ResetTests
         Play.Answer(game);
         Assert.True(game.categoryManager.categoriesPlayMode[0].categoryCompleted);
 
+        File.WriteAllText(Path.Combine(folder, "other.txt"), "kept");
         game.saveLoadManager.Sifirla();
+        Assert.True(File.Exists(Path.Combine(folder, "other.txt")));
         for (int start = 0; start < 2; start++)
         {
             Assert.Equal(100, StoreManager.gold);
