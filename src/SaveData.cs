@@ -6,7 +6,7 @@ using UnityEngine;
 class SaveData
 {
     /// <summary>
-    /// Kept public so Unity serializes them; renaming drops saved values.
+    /// BinaryFormatter saves them under these names; renaming one drops its saved value.
     /// </summary>
     public int savedCurrentGame;
     public int savedCategoryCount;

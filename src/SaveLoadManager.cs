@@ -70,7 +70,7 @@ public class SaveLoadManager : MonoBehaviour {
                 UIManager.soundOn = data.savedSoundOn;
                 UIManager.musicOn = data.savedMusicOn;
                 categoryCount = data.savedCategoryCount;
-                if (categoryCount > categoryManager.defaultCategories.Count || categoryCount < categoryManager.defaultCategories.Count)
+                if (categoryCount != categoryManager.defaultCategories.Count)
                 {
                     categoryCount = categoryManager.defaultCategories.Count;
                     file.Close();
