@@ -36,7 +36,7 @@ Action Button(string[] words)
     {
         ("play", 2) => (0, game.categoryManager.defaultCategories.Count, () => game.categoryManager.SelectCategory(n)),
         ("reset", 1) => (0, 0, game.saveLoadManager.Sifirla),
-        ("tap", 2) => (4, 12, () => gameManager.letterGameObjects[n].GetComponent<ThisLetter>().AddInput()),
+        ("tap", 2) => (4, gameManager.letterGameObjects.Count, () => gameManager.letterGameObjects[n].GetComponent<ThisLetter>().AddInput()),
         ("slot", 2) => (4, GameManager.letterAwnserGameObjects.Count, () => GameManager.letterAwnserGameObjects[n].GetComponent<ThisAwnserLetter>().RemoveInput()),
         ("hint", 1) => (4, 0, gameManager.UseLetterHint),
         ("delete", 1) => (4, 0, gameManager.UseDeleteHint),
